@@ -235,10 +235,10 @@ public class GamePlay : MonoBehaviour
 	{
 		audio.PlayOneShot(failaudiclip, 1f);
 		MonoBehaviour.print("levle fail");
-		// The second chance is given only while againPlay is below 1 and levelfail is set. The
-		// first checkpoint flag set wins, in order 1 to 4. If none is set, nothing happens: no
-		// respawn and no fail panel.
-		if (PlayerScript.againPlay < 1 && PlayerScript.instance.levelfail)
+		// OnTriggerEnter counts the fail before calling here, so the second chance is given on the
+		// first fail (againPlay below 2) while levelfail is set. The first checkpoint flag set wins,
+		// in order 1 to 4. If none is set, nothing happens: no respawn and no fail panel.
+		if (PlayerScript.againPlay < 2 && PlayerScript.instance.levelfail)
 		{
 			if (PlayerScript.instance.Spwan1)
 			{

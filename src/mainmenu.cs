@@ -142,9 +142,9 @@ public class mainmenu : MonoBehaviour
         PlayerPrefs.SetInt("Car0", 1);
 
         // Unlocks level buttons 0 through the saved "level" value inclusive, so with "level" = 3
-        // the first four children of lvls become interactable. A saved value at or past the child
-        // count makes GetChild throw.
-        for (int i = 0; i <= PlayerPrefs.GetInt("level"); i++)
+        // the first four children of lvls become interactable. The loop stops at the last child, so
+        // a saved value at or past the child count unlocks them all.
+        for (int i = 0; i <= PlayerPrefs.GetInt("level") && i < lvls.transform.childCount; i++)
 		{
 			lvls.transform.GetChild (i).GetComponent<Button> ().interactable = true;
 		}
@@ -240,6 +240,7 @@ public class mainmenu : MonoBehaviour
 		{
 			GetComponent<AudioSource> ().PlayOneShot (Buttonaudiclip , 1f);
 			settingPanel.SetActive (true);
+			mainPanel.SetActive (false);
 		}
 
 		if (btn_name == "quitYes")
