@@ -216,7 +216,6 @@ public class GamePlay : MonoBehaviour
 		LoadingScreenPanel.SetActive(true);
 		Application.LoadLevel(1);
 		StartCoroutine("modeloadingPanel");
-		AdsManager.Instance.ShowInterstitial();
 	}
 
 	public void NextButton()

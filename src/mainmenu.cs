@@ -442,7 +442,7 @@ public class mainmenu : MonoBehaviour
 			currentCar = Carindex;
 			LevelSelectionPanel.SetActive (true);
 			CarSelectionPanel.SetActive (false);
-			print (currentTruck);
+			print (currentCar);
 		}
 	}
 

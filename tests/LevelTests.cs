@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 using static Player;
 
@@ -120,6 +121,9 @@ public class LevelTests
         Assert.Equal(new[] { "GamePlayPannel" }, Words(looks[1], "panels"));
         Assert.StartsWith("scene 1,", looks[2]);
         Assert.Equal(new[] { "mainPanel" }, Words(looks[2], "panels"));
+        // Going back to the menu requests one interstitial, and none once ads are removed.
+        Assert.Single(Regex.Matches(looks[1], "ad: interstitial"));
+        Assert.DoesNotContain("ad: interstitial", PlayLevel(1, "look; click GamePlay MainMenu; look", "removeads=1")[1]);
     }
 
     [Fact]
