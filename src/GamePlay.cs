@@ -131,8 +131,7 @@ public class GamePlay : MonoBehaviour
 		// change would otherwise start frozen.
 		Time.timeScale = 1f;
 		isGearSwitched = false;
-		// -1 is SleepTimeout.NeverSleep, which keeps the screen on during play.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		cambool = false;
 		index = 0;
 		// currentlevel is 1-based, so level 1 uses child 0 here and in positions; both parents
