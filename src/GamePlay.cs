@@ -232,7 +232,7 @@ public class GamePlay : MonoBehaviour
 	public void GameFailPanel()
 	{
 		audio.PlayOneShot(failaudiclip, 1f);
-		MonoBehaviour.print("levle fail");
+		print("levle fail");
 		// OnTriggerEnter counts the fail before calling here, so the second chance is given on the
 		// first fail (againPlay below 2) while levelfail is set. The first checkpoint flag set wins,
 		// in order 1 to 4. If none is set, nothing happens: no respawn and no fail panel.
@@ -248,14 +248,14 @@ public class GamePlay : MonoBehaviour
 					// Freezing the rigidbody holds the vehicle in place during the one-second wait
 					// before unfreeze moves it.
 					GameObject.FindGameObjectWithTag("Truck").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
-					MonoBehaviour.print("chance allow");
+					print("chance allow");
 					StartCoroutine(unfreeze());
 				}
 				else if (mainmenu.currentmode == 2)
 				{
 					Time.timeScale = 1f;
 					GameObject.FindGameObjectWithTag("cars").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
-					MonoBehaviour.print("chance allow");
+					print("chance allow");
 					StartCoroutine(unfreeze());
 				}
 			}
@@ -265,14 +265,14 @@ public class GamePlay : MonoBehaviour
 				{
 					GameObject.FindGameObjectWithTag("Truck").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
 					Time.timeScale = 1f;
-					MonoBehaviour.print("chance allow on point 2");
+					print("chance allow on point 2");
 					StartCoroutine(unfreeze());
 				}
 				else if (mainmenu.currentmode == 2)
 				{
 					Time.timeScale = 1f;
 					GameObject.FindGameObjectWithTag("cars").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
-					MonoBehaviour.print("chance allow");
+					print("chance allow");
 					StartCoroutine(unfreeze());
 				}
 			}
@@ -282,14 +282,14 @@ public class GamePlay : MonoBehaviour
 				{
 					GameObject.FindGameObjectWithTag("Truck").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
 					Time.timeScale = 1f;
-					MonoBehaviour.print("chance allow on point 2");
+					print("chance allow on point 2");
 					StartCoroutine(unfreeze());
 				}
 				else if (mainmenu.currentmode == 2)
 				{
 					Time.timeScale = 1f;
 					GameObject.FindGameObjectWithTag("cars").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
-					MonoBehaviour.print("chance allow");
+					print("chance allow");
 					StartCoroutine(unfreeze());
 				}
 			}
@@ -299,14 +299,14 @@ public class GamePlay : MonoBehaviour
 				{
 					GameObject.FindGameObjectWithTag("Truck").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
 					Time.timeScale = 1f;
-					MonoBehaviour.print("chance allow on point 2");
+					print("chance allow on point 2");
 					StartCoroutine(unfreeze());
 				}
 				else if (mainmenu.currentmode == 2)
 				{
 					Time.timeScale = 1f;
 					GameObject.FindGameObjectWithTag("cars").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
-					MonoBehaviour.print("chance allow");
+					print("chance allow");
 					StartCoroutine(unfreeze());
 				}
 			}
@@ -314,7 +314,7 @@ public class GamePlay : MonoBehaviour
 		else
 		{
 			FailPannel.SetActive(true);
-			MonoBehaviour.print("chance khtm");
+			print("chance khtm");
 			GamePlayPannel.SetActive(false);
 
 			if (PlayerPrefs.GetInt("removeads") == 0)
@@ -330,7 +330,7 @@ public class GamePlay : MonoBehaviour
 	public void GamePauseButton()
 	{
 		audio.PlayOneShot(Buttonaudiclip, 1f);
-		MonoBehaviour.print("pause button");
+		print("pause button");
 		PausePannel.SetActive(true);
 		GamePlayPannel.SetActive(false);
 		if (PlayerPrefs.GetInt("removeads") == 0)
@@ -344,7 +344,7 @@ public class GamePlay : MonoBehaviour
 
 	public void resumeButton()
 	{
-		MonoBehaviour.print("resumme button");
+		print("resumme button");
 
        
 		GamePlayPannel.SetActive(true);
@@ -363,7 +363,7 @@ public class GamePlay : MonoBehaviour
 	public void YesButton()
 	{
 		GetComponent<AudioSource>().PlayOneShot(instance.Buttonaudiclip, 1f);
-		MonoBehaviour.print("RateButton Pressed");
+		print("RateButton Pressed");
 		Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.stunt.tracks.game");
 	}
 
@@ -494,7 +494,7 @@ public class GamePlay : MonoBehaviour
 		{
 			if (mainmenu.currentmode == 1)
 			{
-				MonoBehaviour.print("Change Rot");
+				print("Change Rot");
 				GameObject.FindGameObjectWithTag("Truck").transform.position = new Vector3(ReSpawn1.position.x, ReSpawn1.position.y, ReSpawn1.position.z);
 				GameObject.FindGameObjectWithTag("Truck").transform.rotation = ReSpawn1.rotation;
 				GameObject.FindGameObjectWithTag("Truck").GetComponent<RCCCarControllerV2>().enabled = true;
@@ -502,7 +502,7 @@ public class GamePlay : MonoBehaviour
 			}
 			else if (mainmenu.currentmode == 2)
 			{
-				MonoBehaviour.print("Change Rot");
+				print("Change Rot");
 				GameObject.FindGameObjectWithTag("cars").transform.position = new Vector3(ReSpawn1.position.x, ReSpawn1.position.y, ReSpawn1.position.z);
 				GameObject.FindGameObjectWithTag("cars").transform.rotation = ReSpawn1.rotation;
 				GameObject.FindGameObjectWithTag("cars").GetComponent<RCCCarControllerV2>().enabled = true;
@@ -513,7 +513,7 @@ public class GamePlay : MonoBehaviour
 		{
 			if (mainmenu.currentmode == 1)
 			{
-				MonoBehaviour.print("Change Rot");
+				print("Change Rot");
 				GameObject.FindGameObjectWithTag("Truck").transform.position = new Vector3(ReSpawn2.position.x, ReSpawn2.position.y, ReSpawn2.position.z);
 				GameObject.FindGameObjectWithTag("Truck").transform.rotation = ReSpawn2.rotation;
 				GameObject.FindGameObjectWithTag("Truck").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
@@ -521,7 +521,7 @@ public class GamePlay : MonoBehaviour
 			}
 			else if (mainmenu.currentmode == 2)
 			{
-				MonoBehaviour.print("Change Rot");
+				print("Change Rot");
 				GameObject.FindGameObjectWithTag("cars").transform.position = new Vector3(ReSpawn2.position.x, ReSpawn2.position.y, ReSpawn2.position.z);
 				GameObject.FindGameObjectWithTag("cars").transform.rotation = ReSpawn2.rotation;
 				GameObject.FindGameObjectWithTag("cars").GetComponent<RCCCarControllerV2>().enabled = true;
@@ -532,7 +532,7 @@ public class GamePlay : MonoBehaviour
 		{
 			if (mainmenu.currentmode == 1)
 			{
-				MonoBehaviour.print("Change Rot");
+				print("Change Rot");
 				GameObject.FindGameObjectWithTag("Truck").transform.position = new Vector3(ReSpawn3.position.x, ReSpawn3.position.y, ReSpawn3.position.z);
 				GameObject.FindGameObjectWithTag("Truck").transform.rotation = ReSpawn3.rotation;
 				GameObject.FindGameObjectWithTag("Truck").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
@@ -540,7 +540,7 @@ public class GamePlay : MonoBehaviour
 			}
 			else if (mainmenu.currentmode == 2)
 			{
-				MonoBehaviour.print("Change Rot");
+				print("Change Rot");
 				GameObject.FindGameObjectWithTag("cars").transform.position = new Vector3(ReSpawn3.position.x, ReSpawn3.position.y, ReSpawn3.position.z);
 				GameObject.FindGameObjectWithTag("cars").transform.rotation = ReSpawn3.rotation;
 				GameObject.FindGameObjectWithTag("cars").GetComponent<RCCCarControllerV2>().enabled = true;
@@ -551,7 +551,7 @@ public class GamePlay : MonoBehaviour
 		{
 			if (mainmenu.currentmode == 1)
 			{
-				MonoBehaviour.print("Change Rot");
+				print("Change Rot");
 				GameObject.FindGameObjectWithTag("Truck").transform.position = new Vector3(ReSpawn4.position.x, ReSpawn4.position.y, ReSpawn4.position.z);
 				GameObject.FindGameObjectWithTag("Truck").transform.rotation = ReSpawn4.rotation;
 				GameObject.FindGameObjectWithTag("Truck").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
@@ -559,7 +559,7 @@ public class GamePlay : MonoBehaviour
 			}
 			else if (mainmenu.currentmode == 2)
 			{
-				MonoBehaviour.print("Change Rot");
+				print("Change Rot");
 				GameObject.FindGameObjectWithTag("cars").transform.position = new Vector3(ReSpawn4.position.x, ReSpawn4.position.y, ReSpawn4.position.z);
 				GameObject.FindGameObjectWithTag("cars").transform.rotation = ReSpawn4.rotation;
 				GameObject.FindGameObjectWithTag("cars").GetComponent<RCCCarControllerV2>().enabled = true;
