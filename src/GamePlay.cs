@@ -495,7 +495,7 @@ public class GamePlay : MonoBehaviour
 			if (mainmenu.currentmode == 1)
 			{
 				print("Change Rot");
-				GameObject.FindGameObjectWithTag("Truck").transform.position = new Vector3(ReSpawn1.position.x, ReSpawn1.position.y, ReSpawn1.position.z);
+				GameObject.FindGameObjectWithTag("Truck").transform.position = ReSpawn1.position;
 				GameObject.FindGameObjectWithTag("Truck").transform.rotation = ReSpawn1.rotation;
 				GameObject.FindGameObjectWithTag("Truck").GetComponent<RCCCarControllerV2>().enabled = true;
 				GameObject.FindGameObjectWithTag("Truck").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
@@ -503,7 +503,7 @@ public class GamePlay : MonoBehaviour
 			else if (mainmenu.currentmode == 2)
 			{
 				print("Change Rot");
-				GameObject.FindGameObjectWithTag("cars").transform.position = new Vector3(ReSpawn1.position.x, ReSpawn1.position.y, ReSpawn1.position.z);
+				GameObject.FindGameObjectWithTag("cars").transform.position = ReSpawn1.position;
 				GameObject.FindGameObjectWithTag("cars").transform.rotation = ReSpawn1.rotation;
 				GameObject.FindGameObjectWithTag("cars").GetComponent<RCCCarControllerV2>().enabled = true;
 				GameObject.FindGameObjectWithTag("cars").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
@@ -514,7 +514,7 @@ public class GamePlay : MonoBehaviour
 			if (mainmenu.currentmode == 1)
 			{
 				print("Change Rot");
-				GameObject.FindGameObjectWithTag("Truck").transform.position = new Vector3(ReSpawn2.position.x, ReSpawn2.position.y, ReSpawn2.position.z);
+				GameObject.FindGameObjectWithTag("Truck").transform.position = ReSpawn2.position;
 				GameObject.FindGameObjectWithTag("Truck").transform.rotation = ReSpawn2.rotation;
 				GameObject.FindGameObjectWithTag("Truck").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
 				GameObject.FindGameObjectWithTag("Truck").GetComponent<RCCCarControllerV2>().enabled = true;
@@ -522,7 +522,7 @@ public class GamePlay : MonoBehaviour
 			else if (mainmenu.currentmode == 2)
 			{
 				print("Change Rot");
-				GameObject.FindGameObjectWithTag("cars").transform.position = new Vector3(ReSpawn2.position.x, ReSpawn2.position.y, ReSpawn2.position.z);
+				GameObject.FindGameObjectWithTag("cars").transform.position = ReSpawn2.position;
 				GameObject.FindGameObjectWithTag("cars").transform.rotation = ReSpawn2.rotation;
 				GameObject.FindGameObjectWithTag("cars").GetComponent<RCCCarControllerV2>().enabled = true;
 				GameObject.FindGameObjectWithTag("cars").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
@@ -533,7 +533,7 @@ public class GamePlay : MonoBehaviour
 			if (mainmenu.currentmode == 1)
 			{
 				print("Change Rot");
-				GameObject.FindGameObjectWithTag("Truck").transform.position = new Vector3(ReSpawn3.position.x, ReSpawn3.position.y, ReSpawn3.position.z);
+				GameObject.FindGameObjectWithTag("Truck").transform.position = ReSpawn3.position;
 				GameObject.FindGameObjectWithTag("Truck").transform.rotation = ReSpawn3.rotation;
 				GameObject.FindGameObjectWithTag("Truck").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
 				GameObject.FindGameObjectWithTag("Truck").GetComponent<RCCCarControllerV2>().enabled = true;
@@ -541,7 +541,7 @@ public class GamePlay : MonoBehaviour
 			else if (mainmenu.currentmode == 2)
 			{
 				print("Change Rot");
-				GameObject.FindGameObjectWithTag("cars").transform.position = new Vector3(ReSpawn3.position.x, ReSpawn3.position.y, ReSpawn3.position.z);
+				GameObject.FindGameObjectWithTag("cars").transform.position = ReSpawn3.position;
 				GameObject.FindGameObjectWithTag("cars").transform.rotation = ReSpawn3.rotation;
 				GameObject.FindGameObjectWithTag("cars").GetComponent<RCCCarControllerV2>().enabled = true;
 				GameObject.FindGameObjectWithTag("cars").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
@@ -552,7 +552,7 @@ public class GamePlay : MonoBehaviour
 			if (mainmenu.currentmode == 1)
 			{
 				print("Change Rot");
-				GameObject.FindGameObjectWithTag("Truck").transform.position = new Vector3(ReSpawn4.position.x, ReSpawn4.position.y, ReSpawn4.position.z);
+				GameObject.FindGameObjectWithTag("Truck").transform.position = ReSpawn4.position;
 				GameObject.FindGameObjectWithTag("Truck").transform.rotation = ReSpawn4.rotation;
 				GameObject.FindGameObjectWithTag("Truck").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
 				GameObject.FindGameObjectWithTag("Truck").GetComponent<RCCCarControllerV2>().enabled = true;
@@ -560,7 +560,7 @@ public class GamePlay : MonoBehaviour
 			else if (mainmenu.currentmode == 2)
 			{
 				print("Change Rot");
-				GameObject.FindGameObjectWithTag("cars").transform.position = new Vector3(ReSpawn4.position.x, ReSpawn4.position.y, ReSpawn4.position.z);
+				GameObject.FindGameObjectWithTag("cars").transform.position = ReSpawn4.position;
 				GameObject.FindGameObjectWithTag("cars").transform.rotation = ReSpawn4.rotation;
 				GameObject.FindGameObjectWithTag("cars").GetComponent<RCCCarControllerV2>().enabled = true;
 				GameObject.FindGameObjectWithTag("cars").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
