@@ -62,11 +62,10 @@ public class Movementpoints : MonoBehaviour
         // checks still run.
         if (pA == true && movement == false)
         {
-            Vector3 targetDirection1 = pointa.transform.position;
             // LookRotation with a zero vector logs a warning and returns identity. That happens
             // when the marker sits exactly on the target, which can occur for a frame before the
             // arrival check moves it to the next point.
-            Quaternion targetRotation = Quaternion.LookRotation(targetDirection1 - transform.position, Vector3.up);
+            Quaternion targetRotation = Quaternion.LookRotation(pointa.transform.position - transform.position, Vector3.up);
             // The Slerp factor is deltaTime times 2 and is not clamped. At 60 fps that is about
             // 0.033, so the marker turns roughly 3% of the remaining angle per frame, which gives
             // an easing turn rather than a fixed turn rate.
@@ -77,50 +76,43 @@ public class Movementpoints : MonoBehaviour
         }
         else if (pB == true && movement == false)
         {
-            Vector3 targetDirection2 = pointb.transform.position;
-            Quaternion targetRotation = Quaternion.LookRotation(targetDirection2 - transform.position, Vector3.up);
+            Quaternion targetRotation = Quaternion.LookRotation(pointb.transform.position - transform.position, Vector3.up);
             transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * 2f);
             transform.position = Vector3.MoveTowards(transform.position, pointb.transform.position, Time.deltaTime * speed);
         }
         else if (pC == true && movement == false)
         {
-            Vector3 targetDirection3 = pointc.transform.position;
-            Quaternion targetRotation = Quaternion.LookRotation(targetDirection3 - transform.position, Vector3.up);
+            Quaternion targetRotation = Quaternion.LookRotation(pointc.transform.position - transform.position, Vector3.up);
             transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * 2f);
             transform.position = Vector3.MoveTowards(transform.position, pointc.transform.position, Time.deltaTime * speed);
         }
         else if (pD == true && movement == false)
         {
-            Vector3 targetDirection4 = pointd.transform.position;
-            Quaternion targetRotation = Quaternion.LookRotation(targetDirection4 - transform.position, Vector3.up);
+            Quaternion targetRotation = Quaternion.LookRotation(pointd.transform.position - transform.position, Vector3.up);
             transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * 2f);
             transform.position = Vector3.MoveTowards(transform.position, pointd.transform.position, Time.deltaTime * speed);
         }
         else if (pE == true && movement == false)
         {
-            Vector3 targetDirection5 = pointe.transform.position;
-            Quaternion targetRotation = Quaternion.LookRotation(targetDirection5 - transform.position, Vector3.up);
+            Quaternion targetRotation = Quaternion.LookRotation(pointe.transform.position - transform.position, Vector3.up);
             transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * 2f);
             transform.position = Vector3.MoveTowards(transform.position, pointe.transform.position, Time.deltaTime * speed);
         }
         else if (pF == true && movement == false)
         {
-            Vector3 targetDirection6 = pointf.transform.position;
-            Quaternion targetRotation = Quaternion.LookRotation(targetDirection6 - transform.position, Vector3.up);
+            Quaternion targetRotation = Quaternion.LookRotation(pointf.transform.position - transform.position, Vector3.up);
             transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * 2f);
             transform.position = Vector3.MoveTowards(transform.position, pointf.transform.position, Time.deltaTime * speed);
         }
         else if (pG == true && movement == false)
         {
-            Vector3 targetDirection7 = pointg.transform.position;
-            Quaternion targetRotation = Quaternion.LookRotation(targetDirection7 - transform.position, Vector3.up);
+            Quaternion targetRotation = Quaternion.LookRotation(pointg.transform.position - transform.position, Vector3.up);
             transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * 2f);
             transform.position = Vector3.MoveTowards(transform.position, pointg.transform.position, Time.deltaTime * speed);
         }
         else if (pH == true && movement == false)
         {
-            Vector3 targetDirection8 = pointh.transform.position;
-            Quaternion targetRotation = Quaternion.LookRotation(targetDirection8 - transform.position, Vector3.up);
+            Quaternion targetRotation = Quaternion.LookRotation(pointh.transform.position - transform.position, Vector3.up);
             transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * 2f);
             transform.position = Vector3.MoveTowards(transform.position, pointh.transform.position, Time.deltaTime * speed);
         }
