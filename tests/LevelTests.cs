@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static Player;
 
-/// <summary>The level's jobs, scene 2, reached from the menu.</summary>
+/// <summary>What a player does in a level, scene 2, reached from the menu.</summary>
 public class LevelTests
 {
     const string Start = "(-0.06, 0.70, 0.06, 0.70)"; // every level starts on a ramp facing +X

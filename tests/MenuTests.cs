@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static Player;
 
-/// <summary>The main menu's jobs, scene 1.</summary>
+/// <summary>What a player does in the main menu, scene 1.</summary>
 public class MenuTests
 {
     [Fact]
